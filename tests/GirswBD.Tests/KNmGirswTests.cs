@@ -30,6 +30,13 @@ namespace GirswBD.Tests
             servidor.Abort();
         }
 
+        // Drops every session, as a restart of the application server does.
+        private void ReiniciarServidor()
+        {
+            servidor.Close();
+            servidor = KNmGirswWCF.Program.Abrir(puerto);
+        }
+
         // Does what the Delphi host does: loads the class, points it at the server and logs in.
         private KNmGirsw Conectar(string usuario, out int ret, out object dataOut, out string txtError)
         {
@@ -151,30 +158,26 @@ namespace GirswBD.Tests
         public void SesionPerdida_ConectaEIngresaDeNuevo()
         {
             var girsw = Conectar();
-            servidor.Close();
-            servidor = KNmGirswWCF.Program.Abrir(puerto);
+            ReiniciarServidor();
 
             object dataOut;
             string error;
             Assert.Equal(0, girsw.EjecutarSQL(new object[] { "select 1" }, out dataOut, out error));
             Assert.Equal(new object[] { "select 1" }, (object[])dataOut);
 
-            servidor.Close();
-            servidor = KNmGirswWCF.Program.Abrir(puerto);
+            ReiniciarServidor();
             int recsOut;
             object parametros = "a";
             object ownerData = null;
             Assert.Equal("AS_GetRecords|Empleados|0|0|x|a", girsw.AS_GetRecords("Empleados", 0, out recsOut, 0, "x", ref parametros, ref ownerData));
 
-            servidor.Close();
-            servidor = KNmGirswWCF.Program.Abrir(puerto);
+            ReiniciarServidor();
             int errorCount;
             Assert.Equal(DBNull.Value, girsw.AS_ApplyUpdates("Empleados", "delta", -1, out errorCount, ref ownerData));
 
             int ret;
             var sinUsuario = Conectar("", out ret, out dataOut, out error);
-            servidor.Close();
-            servidor = KNmGirswWCF.Program.Abrir(puerto);
+            ReiniciarServidor();
             Assert.Equal("Usuario requerido", Assert.Throws<COMException>(() => sinUsuario.EjecutarSQL(new object[] { "select 1" }, out dataOut, out error)).Message);
             Assert.Contains("El tiempo de inactividad ha sido superado", Assert.Throws<COMException>(() => girsw.Generic(new object[] { "a" }, out dataOut)).Message);
         }
