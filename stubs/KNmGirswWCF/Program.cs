@@ -15,7 +15,7 @@ namespace KNmGirswWCF
         public static ServiceHost Abrir(int puerto)
         {
             var host = new ServiceHost(typeof(ServicioKNmGirsw));
-            host.AddServiceEndpoint(typeof(IKNmGirswWCF), new NetTcpBinding(SecurityMode.None),
+            host.AddServiceEndpoint(typeof(IKNmGirswWCF), new NetTcpBinding(SecurityMode.Transport),
                 "net.tcp://localhost:" + puerto + "/" + typeof(IKNmGirswWCF).Name);
             host.Open();
             return host;

@@ -180,6 +180,10 @@ namespace GirswBD.Tests
             ReiniciarServidor();
             Assert.Equal("Usuario requerido", Assert.Throws<COMException>(() => sinUsuario.EjecutarSQL(new object[] { "select 1" }, out dataOut, out error)).Message);
             Assert.Contains("El tiempo de inactividad ha sido superado", Assert.Throws<COMException>(() => girsw.Generic(new object[] { "a" }, out dataOut)).Message);
+
+            var perdida = Conectar();
+            ReiniciarServidor();
+            Assert.Equal(1, perdida.ProgramLogin(new object[] { "usuario", "clave" }, out dataOut, out error));
         }
 
         [Fact]

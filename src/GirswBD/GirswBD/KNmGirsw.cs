@@ -280,13 +280,13 @@ namespace KNmGirswBD
             {
                 p_data_out = 0;
                 p_txtError = generatedExceptionName.Message;
-                return 0;
+                return 1;
             }
             catch (System.TimeoutException generatedExceptionName)
             {
                 p_data_out = 0;
                 p_txtError = generatedExceptionName.Message;
-                return 0;
+                return 1;
             }
             catch (System.Exception generatedExceptionName)
             {

@@ -11,7 +11,7 @@ namespace KactusDiscovery
 
         public ServiceWrapper(string servidor, string puerto)
         {
-            var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
+            var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport),
                 new EndpointAddress("net.tcp://" + servidor + ":" + puerto + "/" + typeof(T).Name));
             Channel = factory.CreateChannel();
         }
