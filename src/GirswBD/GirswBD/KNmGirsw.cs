@@ -30,9 +30,9 @@ namespace KNmGirswBD
                 }
                 return result;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
@@ -84,9 +84,9 @@ namespace KNmGirswBD
                 Params = "";
                 return result;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
@@ -102,9 +102,9 @@ namespace KNmGirswBD
                 Params = "";
                 return result3;
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         public object AS_DataRequest(string ProviderName, object Data)
@@ -122,22 +122,22 @@ namespace KNmGirswBD
             {
                 return com.AS_DataRequest(ProviderName, ArgData);
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_DataRequest(ProviderName, ArgData);
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         public object AS_GetProviderNames()
@@ -146,22 +146,22 @@ namespace KNmGirswBD
             {
                 return com.AS_GetProviderNames();
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetProviderNames();
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         public object AS_GetParams(string ProviderName, ref object OwnerData)
@@ -170,22 +170,22 @@ namespace KNmGirswBD
             {
                 return com.AS_GetParams(ProviderName, ref OwnerData);
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetParams(ProviderName, ref OwnerData);
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
@@ -194,22 +194,22 @@ namespace KNmGirswBD
             {
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
@@ -218,21 +218,21 @@ namespace KNmGirswBD
             {
                 com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
-            catch (System.ServiceModel.CommunicationException generatedExceptionName)
+            catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
@@ -272,25 +272,25 @@ namespace KNmGirswBD
                 p_data_out = pDataOUT;
                 return ret;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
-            catch (System.ServiceModel.CommunicationException generatedExceptionName)
+            catch (System.ServiceModel.CommunicationException ex)
             {
                 p_data_out = 0;
-                p_txtError = generatedExceptionName.Message;
+                p_txtError = ex.Message;
                 return 1;
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
                 p_data_out = 0;
-                p_txtError = generatedExceptionName.Message;
+                p_txtError = ex.Message;
                 return 1;
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
         }
         public int Generic(object pDataIN, out object pDataOUT)
@@ -312,21 +312,21 @@ namespace KNmGirswBD
                 pDataOUT = pDataOUT_o;
                 return ret;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
-            catch (System.ServiceModel.CommunicationException generatedExceptionName)
+            catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.TimeoutException generatedExceptionName)
+            catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
-            catch (System.Exception generatedExceptionName)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.GetType().FullName + generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
 
@@ -336,9 +336,9 @@ namespace KNmGirswBD
             {
                 return com.BuscarFechaServidor();
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
@@ -360,9 +360,9 @@ namespace KNmGirswBD
             {
                 com.ActualizarSalidas(pStCodProg);
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
@@ -387,9 +387,9 @@ namespace KNmGirswBD
                 com.BuscarPathProgramaArreglo(_pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out pDataOUT_o);
                 pDataOUT = pDataOUT_o;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
@@ -414,9 +414,9 @@ namespace KNmGirswBD
                 int ret = (int)com.GenerarRMT(_pDataIN);
                 return ret;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
@@ -439,9 +439,9 @@ namespace KNmGirswBD
                 object[] _pDataIN = (object[])pDataIN;
                 com.AsignaEmpresa(_pDataIN);
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
@@ -467,9 +467,9 @@ namespace KNmGirswBD
                 pDataOUT = pDataOUT_o;
                 return ret;
             }
-            catch (System.ServiceModel.FaultException generatedExceptionName)
+            catch (System.ServiceModel.FaultException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(generatedExceptionName.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException)
             {
