@@ -37,22 +37,22 @@ namespace KNmGirswBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object result2 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (result2 == null)
+                object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
-                    result2 = System.DBNull.Value;
+                    result = System.DBNull.Value;
                 }
-                return result2;
+                return result;
             }
             catch (System.TimeoutException)
             {
                 InicializaServer();
-                object result3 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (result3 == null)
+                object result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
-                    result3 = System.DBNull.Value;
+                    result = System.DBNull.Value;
                 }
-                return result3;
+                return result;
             }
             catch (System.Exception exception)
             {
@@ -91,16 +91,16 @@ namespace KNmGirswBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object result2 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ArgParams, ref OwnerData);
+                object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ArgParams, ref OwnerData);
                 Params = "";
-                return result2;
+                return result;
             }
             catch (System.TimeoutException)
             {
                 InicializaServer();
-                object result3 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ArgParams, ref OwnerData);
+                object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ArgParams, ref OwnerData);
                 Params = "";
-                return result3;
+                return result;
             }
             catch (System.Exception ex)
             {
