@@ -266,9 +266,8 @@ namespace KNmGirswBD
             try
             {
                 g_data_in = p_data_in;
-                object[] pDataIN = (object[])p_data_in;
                 object[] pDataOUT;
-                int ret = (int)com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
+                int ret = com.ProgramLogin((object[])p_data_in, out pDataOUT, out p_txtError);
                 p_data_out = pDataOUT;
                 return ret;
             }
@@ -308,7 +307,7 @@ namespace KNmGirswBD
             try
             {
                 object[] pDataOUT_o;
-                int ret = (int)com.Generic(_pDataIN, out pDataOUT_o);
+                int ret = com.Generic(_pDataIN, out pDataOUT_o);
                 pDataOUT = pDataOUT_o;
                 return ret;
             }
@@ -382,9 +381,8 @@ namespace KNmGirswBD
         {
             try
             {
-                object[] _pArrPrograma = (object[])pArrPrograma;
                 object[] pDataOUT_o;
-                com.BuscarPathProgramaArreglo(_pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out pDataOUT_o);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out pDataOUT_o);
                 pDataOUT = pDataOUT_o;
             }
             catch (System.ServiceModel.FaultException ex)
@@ -410,9 +408,7 @@ namespace KNmGirswBD
         {
             try
             {
-                object[] _pDataIN = (object[])pDataIN;
-                int ret = (int)com.GenerarRMT(_pDataIN);
-                return ret;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -436,8 +432,7 @@ namespace KNmGirswBD
         {
             try
             {
-                object[] _pDataIN = (object[])pDataIN;
-                com.AsignaEmpresa(_pDataIN);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -461,9 +456,8 @@ namespace KNmGirswBD
         {
             try
             {
-                object[] _pDataIN = (object[])pDataIN;
                 object[] pDataOUT_o;
-                int ret = (int)com.EjecutarSQL(_pDataIN, out pDataOUT_o, out pStError);
+                int ret = com.EjecutarSQL((object[])pDataIN, out pDataOUT_o, out pStError);
                 pDataOUT = pDataOUT_o;
                 return ret;
             }
@@ -474,18 +468,16 @@ namespace KNmGirswBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object[] _pDataIN = (object[])pDataIN;
                 object[] pDataOUT_o;
-                int ret = (int)com.EjecutarSQL(_pDataIN, out pDataOUT_o, out pStError);
+                int ret = com.EjecutarSQL((object[])pDataIN, out pDataOUT_o, out pStError);
                 pDataOUT = pDataOUT_o;
                 return ret;
             }
             catch (System.TimeoutException)
             {
                 InicializaServer();
-                object[] _pDataIN = (object[])pDataIN;
                 object[] pDataOUT_o;
-                int ret = (int)com.EjecutarSQL(_pDataIN, out pDataOUT_o, out pStError);
+                int ret = com.EjecutarSQL((object[])pDataIN, out pDataOUT_o, out pStError);
                 pDataOUT = pDataOUT_o;
                 return ret;
             }
