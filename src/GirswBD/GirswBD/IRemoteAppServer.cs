@@ -9,7 +9,7 @@ namespace KNmGirswBD
 	[ComVisible(true), Guid("FD0A37AA-6956-456F-891A-29F0961C6B20")]
 	public interface IRemoteAppServer
     {  		 
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string puerto);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError) ;
         int Generic(object pDataIN, out object pDataOUT);
         System.DateTime BuscarFechaServidor();                

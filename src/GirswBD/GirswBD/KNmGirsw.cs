@@ -17,8 +17,8 @@ namespace KNmGirswBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
             try
@@ -243,18 +243,18 @@ namespace KNmGirswBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string puerto)
         { 
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<IKNmGirswWCF>(valueA, valueB).Channel; 
+            g_servidor = servidor;
+            g_puerto = puerto;
+            com = new ServiceWrapper<IKNmGirswWCF>(servidor, puerto).Channel; 
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
