@@ -54,9 +54,9 @@ namespace KNmGirswBD
                 }
                 return result;
             }
-            catch (System.Exception exception)
+            catch (System.Exception ex)
             {
-                throw new System.Runtime.InteropServices.COMException(exception.GetType().FullName + exception.Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
         public object AS_GetRecords(string ProviderName, int Count, out int RecsOut, int Options, string CommandText, ref object Params, ref object OwnerData)
@@ -133,7 +133,7 @@ namespace KNmGirswBD
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -157,7 +157,7 @@ namespace KNmGirswBD
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -181,7 +181,7 @@ namespace KNmGirswBD
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -205,7 +205,7 @@ namespace KNmGirswBD
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -228,14 +228,14 @@ namespace KNmGirswBD
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
                 throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + ex.Message);
             }
         }
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public KNmGirsw()
         {
@@ -317,11 +317,11 @@ namespace KNmGirswBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -341,11 +341,11 @@ namespace KNmGirswBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -365,11 +365,11 @@ namespace KNmGirswBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -391,11 +391,11 @@ namespace KNmGirswBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -416,11 +416,11 @@ namespace KNmGirswBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
@@ -440,11 +440,11 @@ namespace KNmGirswBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex)
             {
